@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TweenRotationObject : BaseTweenObject {
+	public Vector3 tweenValue;
+	/// <summary>
+	/// Private and not marked SerializeField, so Unity never saves startValue with the object.
+	/// </summary>
+	private Vector3 _startValue;
+	public Vector3 startValue {
+		get { return _startValue;}
+		set {_startValue = value;}
+	}
+	public TweenRotationObject(){
+		tweenType = TweenType.TweenRotation;
+	}
+}
