@@ -25,7 +25,7 @@ public class SmoothFollow : MonoBehaviour
 		// The car object must be named "player" plus the selected index, such as "player2".
 		target = GameObject.Find ("player" + mainmenu.selectedCar).transform;
 		// Indices 0 to 4 all use distance 10 and height 5; other values keep the inspector values.
-		switch (PlayerPrefs.GetInt("selectedCar"))
+		switch (PlayerPrefs.GetInt("selectedcar"))
 				{
 					case(0):
 					distance=10.0f;
