@@ -15,7 +15,9 @@ namespace UnityEngine
 	/// </summary>
 	public static class Engine
 	{
-		internal static List<GameObject> objects = new List<GameObject>();
+		public static List<GameObject> objects = new List<GameObject>();
+		public static string scene;
+		public static int loads;
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		internal static string pendingScene;
@@ -34,6 +36,8 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.ToArray())
 				DestroyNow(go);
+			scene = name;
+			loads++;
 			loading = true;
 			scenes[name]();
 			loading = false;
