@@ -38,8 +38,8 @@ namespace VoxelBusters.NativePlugins
 
 	public static class NPBinding
 	{
-		public static readonly GameServices GameServices = new GameServices();
-		public static readonly Billing Billing = new Billing();
+		public static GameServices GameServices = new GameServices();
+		public static Billing Billing = new Billing();
 	}
 
 	public class User
