@@ -75,6 +75,8 @@ public abstract class GameTest
 
 	protected void Play(int level, int car = 0)
 	{
+		// The game always passes through the menu, which starts the ads and the sign-in.
+		Engine.Load("menu");
 		mainmenu.selectedLevel = level;
 		mainmenu.selectedCar = car;
 		Engine.Load("gameplay");
