@@ -33,6 +33,11 @@ public static class Host
 		{
 			Console.WriteLine("usage: frames N | tap/press/release/enter/exit/hit/show NAME | pointer X | tilt X | key escape | place NAME X Y Z");
 		}
+		catch (Exception e)
+		{
+			// As in Unity, a script's exception is logged and the game goes on.
+			Console.WriteLine(e.GetType().Name + ": " + e.Message);
+		}
 		if (Engine.loads != loads)
 			Console.WriteLine("scene " + Engine.scene);
 	}

@@ -125,6 +125,7 @@ namespace UnityEngine
 			foreach (Transform child in Children(go))
 				DestroyNow(child.gameObject);
 			go.destroyed = true;
+			go.transform.parent = null;
 			foreach (Component c in go.components)
 				c.destroyed = true;
 			objects.Remove(go);
