@@ -69,7 +69,7 @@ namespace UnityEngine
 		static Component[] Live()
 		{
 			return objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components)
-				.Where(c => !c.pendingDestroy && !c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled)).ToArray();
+				.Where(c => !c.pendingDestroy && (!(c is Behaviour) || ((Behaviour)c).enabled)).ToArray();
 		}
 
 		static void Send(string method)

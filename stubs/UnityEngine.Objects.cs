@@ -101,7 +101,7 @@ namespace UnityEngine
 			string[] parts = path.Split(new[] { '/' }, 2);
 			foreach (GameObject go in Engine.objects)
 			{
-				if (go.name != parts[0] || !go.activeInHierarchy || go.destroyed || (parts.Length > 1 && go.transform.parent != null))
+				if (go.name != parts[0] || !go.activeInHierarchy || (parts.Length > 1 && go.transform.parent != null))
 					continue;
 				if (parts.Length == 1)
 					return go;
@@ -218,7 +218,7 @@ namespace UnityEngine
 			Transform t = this;
 			foreach (string part in path.Split('/'))
 			{
-				t = t.children.FirstOrDefault(c => c.name == part && !c.gameObject.destroyed);
+				t = t.children.FirstOrDefault(c => c.name == part);
 				if (t == null)
 					return null;
 			}
