@@ -251,14 +251,14 @@ public class gameplay : MonoBehaviour
 
 
         
-        // Unlock handling is skipped for the last level. A "1" on the current level becomes "2",
-        // and a "0" on the next level becomes "1"; other values are left as they are.
+        // A "1" on the current level becomes "2", and a "0" on the next level becomes "1" (the
+        // last level has no next one); other values are left as they are.
+        if (CommonFunctions.getGameDictionaryData("level" + mainmenu.selectedLevel.ToString() + "locked") == "1")
+        {
+            CommonFunctions.changeGameDictionary("level" + mainmenu.selectedLevel + "locked", "2");
+        }
         if (mainmenu.selectedLevel < CommonFunctions.totalLevels - 1)
         {
-            if (CommonFunctions.getGameDictionaryData("level" + mainmenu.selectedLevel.ToString() + "locked") == "1")
-            {
-                CommonFunctions.changeGameDictionary("level" + mainmenu.selectedLevel + "locked", "2");
-            }
             if (CommonFunctions.getGameDictionaryData("level" + (mainmenu.selectedLevel + 1) + "locked") == "0")
             {
                 CommonFunctions.changeGameDictionary("level" + (mainmenu.selectedLevel + 1) + "locked", "1");

@@ -229,7 +229,8 @@ public class GameplayTests : GameTest
 		CommonFunctions.changeGameDictionary("level19locked", "1");
 		Play(19);
 		Run("hit finishline");
-		Assert.Equal("1", PlayerPrefs.GetString("level19locked"));
+		Assert.Equal("2", PlayerPrefs.GetString("level19locked"));
+		Assert.False(PlayerPrefs.HasKey("level20locked"));
 	}
 
 	void Failed(int level)
