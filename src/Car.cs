@@ -199,8 +199,8 @@ void FixedUpdate ()
         }
     }
 
-        // Throttle ramps 0.01 per physics step toward +1 or -1 depending on gear, and does not
-        // ease back when released.
+        // Throttle ramps 0.01 per physics step toward +1 or -1 depending on gear, and drops to
+        // zero when released.
         if (objControls.isAccelerate)
         {
             if (controls.isGearFwd)
@@ -216,10 +216,11 @@ void FixedUpdate ()
             
         }
 
-        // Braking or coasting bleeds 0.07 per step off motorSpeed, clamped at zero so it never
-        // flips direction.
+        // Braking or coasting lets go of the throttle and bleeds 0.07 per step off motorSpeed,
+        // clamped at zero so it never flips direction.
         if(objControls.isBrake || !objControls.isAccelerate)
         {
+            motorInput = 0;
             if (motorSpeed > 0)
             {
                 motorSpeed -= (motorInputIncr * 7);

@@ -1,8 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// One of a car's wheels. A driven wheel pushes the car along its own forward direction toward the
-/// motor's speed, and the motor feels the opposite push as load.
+/// One of a car's wheels, pushing at its own position. Its tyre grips sideways, against the car's
+/// velocity at the wheel across the wheel's direction, so steered wheels turn the car. A driven
+/// wheel also pushes the car along its own forward direction toward the motor's speed, and the
+/// motor feels the opposite push as load.
 /// </summary>
 public class Wheel : MonoBehaviour
 {
@@ -13,13 +15,15 @@ public class Wheel : MonoBehaviour
 
 	void FixedUpdate()
 	{
+		Rigidbody body = car.GetComponent<Rigidbody>();
+		float slide = Vector3.Dot(body.GetPointVelocity(transform.position), transform.right);
+		body.AddForceAtPosition(transform.right * (-slide * grip * body.mass), transform.position);
 		if (!driven)
 		{
 			return;
 		}
-		Rigidbody body = car.GetComponent<Rigidbody>();
 		float force = (speed - Vector3.Dot(body.velocity, transform.forward)) * grip * body.mass;
-		body.AddForce(transform.forward * force);
+		body.AddForceAtPosition(transform.forward * force, transform.position);
 		car.AddForceOnMotor(-force * Time.fixedDeltaTime);
 	}
 }

@@ -55,17 +55,48 @@ namespace UnityEngine
 		public string text = "";
 	}
 
-	/// <summary>No gravity and no contacts: each physics step moves the object by velocity.</summary>
+	/// <summary>
+	/// No gravity and no contacts. The forces added in a physics step are applied together at its
+	/// end; a push off the centre of mass also turns the body (inertia: the mass at 1 m).
+	/// </summary>
 	public class Rigidbody : Component
 	{
 		public float mass = 1;
 		public Vector3 velocity;
+		public Vector3 angularVelocity;
 		public Vector3 centerOfMass;
 		public bool freezeRotation;
+		Vector3 force, torque;
+
+		Vector3 worldCenterOfMass { get { return transform.position + transform.rotation * centerOfMass; } }
 
 		public void AddForce(Vector3 force)
 		{
-			velocity += force / mass * Time.fixedDeltaTime;
+			this.force += force;
+		}
+
+		public void AddForceAtPosition(Vector3 force, Vector3 position)
+		{
+			this.force += force;
+			torque += Vector3.Cross(position - worldCenterOfMass, force);
+		}
+
+		public Vector3 GetPointVelocity(Vector3 point)
+		{
+			return velocity + Vector3.Cross(angularVelocity, point - worldCenterOfMass);
+		}
+
+		/// <summary>Applies the step's forces, then moves and turns the object.</summary>
+		internal void Step(float deltaTime)
+		{
+			velocity += force / mass * deltaTime;
+			if (!freezeRotation)
+				angularVelocity += torque / mass * deltaTime;
+			force = torque = Vector3.zero;
+			transform.position += velocity * deltaTime;
+			float angle = angularVelocity.magnitude * deltaTime * Mathf.Rad2Deg;
+			Vector3 axis = angularVelocity.normalized;
+			transform.rotation = Quaternion.Axis(angle, axis.x, axis.y, axis.z) * transform.rotation;
 		}
 	}
 

@@ -98,7 +98,7 @@ namespace UnityEngine
 				inFixedUpdate = true;
 				Send("FixedUpdate");
 				foreach (Rigidbody body in Live().OfType<Rigidbody>())
-					body.transform.position += body.velocity * Time.fixedDeltaTime;
+					body.Step(Time.fixedDeltaTime);
 				inFixedUpdate = false;
 			}
 			Send("Update");

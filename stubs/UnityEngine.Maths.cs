@@ -56,7 +56,7 @@ namespace UnityEngine
 
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-		static Quaternion Axis(float degrees, float ax, float ay, float az)
+		internal static Quaternion Axis(float degrees, float ax, float ay, float az)
 		{
 			float s = (float)Math.Sin(degrees * Mathf.Deg2Rad / 2);
 			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(degrees * Mathf.Deg2Rad / 2));
@@ -133,7 +133,11 @@ namespace UnityEngine
 				wa = Math.Sin((1 - t) * angle) / sin;
 				wb = Math.Sin(t * angle) / sin;
 			}
-			Quaternion q = new Quaternion((float)(wa * a.x + wb * b.x), (float)(wa * a.y + wb * b.y), (float)(wa * a.z + wb * b.z), (float)(wa * a.w + wb * b.w));
+			return Normalize(new Quaternion((float)(wa * a.x + wb * b.x), (float)(wa * a.y + wb * b.y), (float)(wa * a.z + wb * b.z), (float)(wa * a.w + wb * b.w)));
+		}
+
+		internal static Quaternion Normalize(Quaternion q)
+		{
 			float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
 			return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
 		}

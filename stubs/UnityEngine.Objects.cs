@@ -152,7 +152,7 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		Quaternion rotationValue = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 		Transform parentTransform;
 		readonly List<Transform> children = new List<Transform>();
@@ -168,6 +168,13 @@ namespace UnityEngine
 				if (value != null)
 					value.children.Add(this);
 			}
+		}
+
+		/// <summary>Normalised when assigned, as in Unity.</summary>
+		public Quaternion localRotation
+		{
+			get { return rotationValue; }
+			set { rotationValue = Quaternion.Normalize(value); }
 		}
 
 		public Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
@@ -195,6 +202,7 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
 		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild(int index)

@@ -38,19 +38,41 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void BrakingBleedsMotorSpeedToZeroWithoutTurningBack()
+	public void BrakingLetsGoOfTheThrottleAndStopsTheCarWithoutTurningBack()
 	{
 		Play(0);
-		Run("press btnBrake");
-		Car().motorSpeed = 0.05f;
-		Run("frames 1");
-		Assert.Equal(0, Car().motorSpeed);
-		Car().motorSpeed = -0.05f;
-		Run("frames 1");
-		Assert.Equal(0, Car().motorSpeed);
-		Car().motorSpeed = 3;
-		Run("frames 1");
-		Assert.InRange(Car().motorSpeed, 0.1f, 2.93f);
+		Run("press btnAccelerate", "frames 100");
+		Rigidbody body = Get<Rigidbody>("player0");
+		float speed = body.velocity.z;
+		Run("release btnAccelerate", "press btnBrake", "frames 100");
+		Assert.Equal(0, Car().motorInput);
+		Assert.InRange(body.velocity.z, 0, speed / 2);
+		Run("frames 300");
+		Assert.Equal(0, Car().motorSpeed, 3);
+		Assert.Equal(0, body.velocity.z, 3);
+		Run("release btnBrake", "tap btnGear", "press btnAccelerate", "frames 100");
+		Assert.True(body.velocity.z < -1);
+		Run("release btnAccelerate", "frames 300");
+		Assert.Equal(0, Car().motorSpeed, 3);
+		Assert.Equal(0, body.velocity.z, 3);
+	}
+
+	[Fact]
+	public void SteeringTurnsTheCarAndTheCameraAndStraighteningStopsTheSlide()
+	{
+		Play(0);
+		Transform car = Obj("player0").transform;
+		Run("press btnAccelerate", "frames 100");
+		Assert.Equal(Vector3.zero.ToString(), car.eulerAngles.ToString());
+		Run("press btnLeft", "frames 100");
+		float heading = car.eulerAngles.y;
+		Assert.InRange(heading, 180, 340);
+		Assert.True(car.position.x < -1);
+		Run("release btnLeft", "press btnRight", "frames 100");
+		Assert.InRange(car.eulerAngles.y, heading + 10, 360);
+		Run("release btnRight", "frames 100");
+		Assert.Equal(0, Vector3.Dot(Get<Rigidbody>("player0").velocity, car.right), 2);
+		Assert.InRange(Obj("Main Camera").transform.eulerAngles.y - car.eulerAngles.y, -1, 1);
 	}
 
 	[Fact]
