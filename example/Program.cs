@@ -24,14 +24,20 @@ public static class Host
 		string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 			return;
-		int loads = Engine.loads;
+		Action action;
 		try
 		{
-			Run(words[0], words.Skip(1).ToArray(), string.Join(" ", words.Skip(1)));
+			action = Command(words[0], words.Skip(1).ToArray(), string.Join(" ", words.Skip(1)));
 		}
 		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
 		{
 			Console.WriteLine("usage: frames N | tap/press/release/enter/exit/hit/show NAME | pointer X | tilt X | key escape | place NAME X Y Z");
+			return;
+		}
+		int loads = Engine.loads;
+		try
+		{
+			action();
 		}
 		catch (Exception e)
 		{
@@ -53,61 +59,72 @@ public static class Host
 			Engine.Frame();
 	}
 
-	/// <summary>name is the rest of the line, so that a name may hold spaces ("Main Camera").</summary>
-	static void Run(string command, string[] args, string name)
+	/// <summary>
+	/// Reads the command's own arguments and returns what it does. name is the rest of the line, so
+	/// that a name may hold spaces ("Main Camera").
+	/// </summary>
+	static Action Command(string command, string[] args, string name)
 	{
 		switch (command)
 		{
 			case "frames":
-				Frames(int.Parse(args[0]));
-				break;
+				int count = int.Parse(args[0]);
+				return () => Frames(count);
 			case "tap":
 			case "press":
 			case "release":
-				bool touched = ObserverCollider.Touch(name, command != "release");
-				if (touched && command == "tap")
-					ObserverCollider.Touch(name, false);
-				if (!touched)
-					Console.WriteLine("cannot touch " + name);
-				Frames(1);
-				break;
+				return () => Touch(command, name);
 			case "pointer":
-				Input.mousePosition = new Vector3(Number(args[0]), 0, 0);
-				break;
+				Vector3 pointer = new Vector3(Number(args[0]), 0, 0);
+				return () => Input.mousePosition = pointer;
 			case "tilt":
 				float x = Number(args[0]);
-				Input.acceleration = new Vector3(x, 0, -(float)Math.Sqrt(Math.Max(0, 1 - x * x)));
-				break;
+				return () => Input.acceleration = new Vector3(x, 0, -(float)Math.Sqrt(Math.Max(0, 1 - x * x)));
 			case "key":
 				if (args[0] != "escape")
 					throw new FormatException();
-				Input.keysDown.Add(KeyCode.Escape);
-				Frames(1);
-				break;
+				return () =>
+				{
+					Input.keysDown.Add(KeyCode.Escape);
+					Frames(1);
+				};
 			case "enter":
 			case "exit":
 			case "hit":
-				Meet(command, name);
-				break;
+				return () => Meet(command, name);
 			case "place":
 				int n = args.Length - 3;
 				Vector3 p = new Vector3(Number(args[n]), Number(args[n + 1]), Number(args[n + 2]));
-				GameObject placed = Lookup(string.Join(" ", args.Take(n)));
-				if (placed != null)
-					placed.transform.position = p;
-				break;
+				string placedName = string.Join(" ", args.Take(n));
+				return () =>
+				{
+					GameObject placed = Lookup(placedName);
+					if (placed != null)
+						placed.transform.position = p;
+				};
 			case "show":
-				Show(name);
-				break;
+				return () => Show(name);
 			default:
-				Console.WriteLine("unknown command: " + command);
-				break;
+				return () => Console.WriteLine("unknown command: " + command);
 		}
+	}
+
+	/// <summary>A touch reaches a scene whose Start calls have run, as in Unity.</summary>
+	static void Touch(string command, string name)
+	{
+		Engine.StartNew();
+		bool touched = ObserverCollider.Touch(name, command != "release");
+		if (touched && command == "tap")
+			ObserverCollider.Touch(name, false);
+		if (!touched)
+			Console.WriteLine("cannot touch " + name);
+		Frames(1);
 	}
 
 	/// <summary>The active player car meets the active object: trigger enter or exit, or a collision.</summary>
 	static void Meet(string how, string name)
 	{
+		Engine.StartNew();
 		Car car = UnityEngine.Object.FindObjectsOfType<Car>().FirstOrDefault();
 		GameObject other = GameObject.Find(name);
 		if (car == null || other == null)

@@ -81,7 +81,6 @@ public static class Scenes
 		cam.AddComponent<Camera>();
 		mainmenu m = cam.AddComponent<mainmenu>();
 		Sound("sndButtonClick");
-		Make("lockscenario");
 
 		m.MenuObject = Hidden("MenuObject");
 		Buttons(m.MenuObject, menuButtons, "menubtnPlay", "btnpravicy", "menubtnMoreGames", "menubtnInfo", "menubtnLeaderBorad", "menubtnStore");
@@ -99,7 +98,7 @@ public static class Scenes
 		m.btnnext = Button("btnNext", m.CarObject, carButtons);
 		m.btnprev = Button("btnPrev", m.CarObject, carButtons);
 		m.tmunlockplay = Text("tmunlockplay", Button("btnGO", m.CarObject, carButtons));
-		m.txUnlockValue = Text("txUnlockValue", m.CarObject);
+		m.txUnlockValue = Text("txUnlockValue", Make("lockscenario", m.CarObject.transform));
 		m.cars = new GameObject[CommonFunctions.totalPlayerTrucks];
 		for (int i = 0; i < m.cars.Length; i++)
 			m.cars[i] = Make("car" + i, m.CarObject.transform);
@@ -167,6 +166,7 @@ public static class Scenes
 		c.btnSteering.AddComponent<SteeringControl>();
 		c.txTime = Text("txTime", c.allbuttons);
 		c.dispScore = Text("txTyres", c.allbuttons);
+		c.dispScore.text = "0";
 		c.popupSettings = Make("popupSettings", ui.transform);
 		Buttons(c.popupSettings, hudButtons, "btnResume", "btnModeButtons", "btnModeTilt", "btnModeWheel", "btnSensitivityUp", "btnSensitivityDown");
 		c.txSensitivity = Text("txSensitivity", c.popupSettings);

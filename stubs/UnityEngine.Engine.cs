@@ -81,7 +81,8 @@ namespace UnityEngine
 			}
 		}
 
-		public static void Frame()
+		/// <summary>Runs the Start calls still due, as Unity does before a frame's input and contacts reach the scene.</summary>
+		public static void StartNew()
 		{
 			foreach (Component c in Live())
 			{
@@ -91,6 +92,11 @@ namespace UnityEngine
 					Invoke(c, "Start");
 				}
 			}
+		}
+
+		public static void Frame()
+		{
+			StartNew();
 			fixedTime += 0.02 * Time.timeScale;
 			while (fixedTime >= 0.02 - 1e-6)
 			{

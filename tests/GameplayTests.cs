@@ -234,6 +234,7 @@ public class GameplayTests : GameTest
 		Play(8);
 		Get<controls>("controlsUI").tsTotalTime = TimeSpan.FromSeconds(seconds + 0.5);
 		Run("hit finishline");
+		Assert.Equal("0", Text("lblTyers"));
 		Assert.Equal(score.ToString(), Text("lblScore"));
 		Assert.Equal("90", Text("lblBounsTyer"));
 	}

@@ -25,6 +25,11 @@ public class SelectionTests : GameTest
 		Run("tap btnPrev");
 		Assert.True(Active("car3"));
 		Assert.True(Active("btnNext"));
+		Run("tap btnBack", "frames 55");
+		Assert.Equal(0, Obj("lockscenario").transform.lossyScale.x);
+		Run("tap menubtnPlay", "frames 55", "tap btnPrev", "tap btnPrev", "tap btnPrev");
+		Assert.True(Active("car0"));
+		Assert.False(Active("txUnlockValue"));
 	}
 
 	[Fact]
@@ -119,6 +124,8 @@ public class SelectionTests : GameTest
 		Assert.True(Active("level1"));
 		Assert.False(Active("level0"));
 		Assert.True(Active("player0"));
+		Run("press btnAccelerate", "frames 50");
+		Assert.True(Obj("player0").transform.position.z > 2);
 	}
 
 	[Fact]
