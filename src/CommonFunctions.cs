@@ -269,8 +269,10 @@ public class CommonFunctions : MonoBehaviour
 	public static void LoadFullScreenAd(){
 
 		Debug.Log("Load Full Screen ADS");
-		// Each call creates a new InterstitialAd and drops the reference to the previous one, so
-		// only the latest instance is ever shown.
+		// Each call destroys the previous InterstitialAd and creates a new one, so only the latest
+		// instance is ever shown.
+		if (interstitial != null)
+			interstitial.Destroy ();
 		interstitial = new InterstitialAd (AdMobInterstitialId);
 		// Register for ad events.
 		interstitial.OnAdLoaded += HandleOnAdLoaded;
@@ -290,9 +292,11 @@ public class CommonFunctions : MonoBehaviour
 	public static void ShowBannerAd()
 	{
 		Debug.Log("Banner ADS");
-		// Each call creates another BannerView without destroying the earlier one, so repeated
-		// calls stack banner instances. It shares the interstitial event handlers, so the logs do
-		// not tell the two ad types apart.
+		// Each call destroys the earlier BannerView before creating another, so banners do not
+		// stack. It shares the interstitial event handlers, so the logs do not tell the two ad
+		// types apart.
+		if (bannerView != null)
+			bannerView.Destroy();
 		bannerView = new BannerView(AdMobBannerId, AdSize.Banner, AdPosition.Bottom);
 		// Register for ad events.
 		bannerView.OnAdLoaded += HandleOnAdLoaded;

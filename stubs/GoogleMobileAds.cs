@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads plug-in (not its code): no ad is fetched. A request loads at
-// once (the loaded event fires) and showing prints which ad would be shown.
+// once (the loaded event fires) and showing prints which ad would be shown;
+// destroying unloads it.
 using System;
 using UnityEngine;
 
@@ -57,6 +58,11 @@ namespace GoogleMobileAds.Api
 			Debug.Log("AdMob " + GetType().Name + " shown: " + adUnitId);
 			if (OnAdOpening != null)
 				OnAdOpening(this, EventArgs.Empty);
+		}
+
+		public void Destroy()
+		{
+			loaded = false;
 		}
 	}
 
