@@ -89,9 +89,8 @@ public class CommonFunctions : MonoBehaviour
 				
 	public static string getGameDictionaryData(string levelKey)
 	{
-		// Throws KeyNotFoundException for a key not in the dictionary. The cast is a no-op because
-		// the values are already strings.
-		return (string)gameDictionary[levelKey];
+		// Throws KeyNotFoundException for a key not in the dictionary.
+		return gameDictionary[levelKey];
 	}
 				
 	/// <summary>
@@ -178,7 +177,7 @@ public class CommonFunctions : MonoBehaviour
 			
 
 			
-			IntiLeaderBoared();
+			InitLeaderboard();
 			
 		}
 	}
@@ -402,15 +401,15 @@ public class CommonFunctions : MonoBehaviour
 	
 	#region GameCenter Leaderbaord
 	
-	public static void IntiLeaderBoared()
+	public static void InitLeaderboard()
 	{
 		
 		
 		LeaderboardMetadata[] _metaData		= NPSettings.GameServicesSettings.LeaderboardMetadataCollection;
 		// Only logged, as the number of leaderboards configured in the plugin settings.
-		int _requiredCameraResolutions	= _metaData.Length;
+		int _leaderboardCount	= _metaData.Length;
 		
-		Debug.Log("LeaderBoardCounter = "+_requiredCameraResolutions);
+		Debug.Log("LeaderBoardCounter = "+_leaderboardCount);
 		
 		// Starts sign-in only when the local user is not already authenticated, so repeated
 		// initAds calls do not prompt again.
@@ -506,15 +505,15 @@ public class CommonFunctions : MonoBehaviour
 	}
 
 	
-	public static void ReportLeaderboardWithGlobalID(int _randomScore)
+	public static void ReportLeaderboardWithGlobalID(int _score)
 	{
 		// Reports to the single leaderboard HighScoresId. The lambda captures the score so it can
 		// be logged once the request finishes.
-		NPBinding.GameServices.ReportScoreWithGlobalID(HighScoresId, _randomScore, (_success, _error) => {
+		NPBinding.GameServices.ReportScoreWithGlobalID(HighScoresId, _score, (_success, _error) => {
 			
 			if(_success){
 				Debug.Log("Request to report score to leaderboard with GID finished successfully. = "+HighScoresId);
-				Debug.Log("New score. = "+_randomScore);
+				Debug.Log("New score. = "+_score);
 			}else{
 				Debug.Log("Request to report score to leaderboard with GID ffailed. = "+HighScoresId);
 				Debug.Log("Error. = "+_error.GetPrintableString());
@@ -526,10 +525,9 @@ public class CommonFunctions : MonoBehaviour
 	#region GameCenter achievements
 	public static void ReportProgressWithAchivementGlobalID(string _achievementGID)
 	{
-		// _maxSteps and _currSteps are not used. Progress is always reported as 100, so every call
-		// marks the achievement complete.
+		// _maxSteps is not used. Progress is always reported as 100, so every call marks the
+		// achievement complete.
 		int _maxSteps = NPBinding.GameServices.GetNoOfStepsForCompletingAchievement(_achievementGID);
-		int _currSteps =100;
 		double _progress= 100;
 		
 		NPBinding.GameServices.ReportProgressWithGlobalID(_achievementGID, _progress, (_status, _error) => {
