@@ -64,7 +64,7 @@ public class Car : MonoBehaviour
     private bool isStuntCameraCar = true;
 
     int stuntcamcnt = 3;
-    int tempcam = -1;
+    int sideCamIndex = -1;
 //====================================
 void Awake()
 {
@@ -241,12 +241,12 @@ void FixedUpdate ()
 		// Builds a look direction with x = input × angle/90 and z = 1 − |x|. Input 1 at 45° gives
 		// (0.5, 0, 0.5), which points 45° off straight ahead.
 		wheelFL.localRotation = 
-		wheelFR.localRotation = Quaternion.LookRotation(new Vector3(steeringInput*(steeringAngle / 90.0f), 0, 1 - 1 * Mathf.Abs(steeringInput * (steeringAngle / 90.0f))));
+		wheelFR.localRotation = Quaternion.LookRotation(new Vector3(steeringInput*(steeringAngle / 90.0f), 0, 1 - Mathf.Abs(steeringInput * (steeringAngle / 90.0f))));
 	}
 	if(rearWheelSteering)
 	{
 		wheelBL.localRotation =
-		wheelBR.localRotation = Quaternion.LookRotation(new Vector3(-steeringInput * (steeringAngle / 90.0f), 0, 1 - 1 * Mathf.Abs(steeringInput * (steeringAngle / 90.0f))));
+		wheelBR.localRotation = Quaternion.LookRotation(new Vector3(-steeringInput * (steeringAngle / 90.0f), 0, 1 - Mathf.Abs(steeringInput * (steeringAngle / 90.0f))));
 	 
 	}
 
@@ -329,8 +329,8 @@ private void OnTriggerEnter(Collider collider)
 
             if (collider.tag == "tagstunt0")
             {
-                // tempcam is kept so ResetCam disables the same side camera on exit.
-                tempcam = UnityEngine.Random.Range(0, stuntcamcnt);
+                // sideCamIndex is kept so ResetCam disables the same side camera on exit.
+                sideCamIndex = UnityEngine.Random.Range(0, stuntcamcnt);
             }
             changeCam(collider.gameObject);
             camchange = true;
@@ -356,7 +356,7 @@ void changeCam(GameObject go)
 
     if (go.tag == "tagstunt0")
     {
-        goSideCam[tempcam].GetComponent<Camera>().enabled = true;
+        goSideCam[sideCamIndex].GetComponent<Camera>().enabled = true;
     }
     else if (go.tag == "tagstunt1")
     {
@@ -373,7 +373,7 @@ void ResetCam(GameObject go)
 
     if (go.tag == "tagstunt0")
     {
-        goSideCam[tempcam].GetComponent<Camera>().enabled = false;
+        goSideCam[sideCamIndex].GetComponent<Camera>().enabled = false;
     }
     else if (go.tag == "tagstunt1")
     {
