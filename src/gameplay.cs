@@ -66,8 +66,6 @@ public class gameplay : MonoBehaviour
     public void processButtonsDown(ObserverTouch source)
     {
         string name = source.TouchCollider.name;
-        GameObject aGameObject = source.TouchCollider.gameObject;
-        Transform aTransform = source.TouchCollider.transform;
         if (source.TouchCollider.tag == "tagmoregames")
         {
             auButton.Play();
@@ -106,8 +104,6 @@ public class gameplay : MonoBehaviour
     {
         string name = source.TouchCollider.name;
         string tag = source.TouchCollider.tag;
-        GameObject aGameObject = source.TouchCollider.gameObject;
-        Transform aTransform = source.TouchCollider.transform;
         if (tag == "tagmoregames")
         {
             int n = int.Parse(source.TouchCollider.name);
@@ -200,35 +196,35 @@ public class gameplay : MonoBehaviour
         objCar.auBgMusic.Stop();
 
         Time.timeScale = 0;
-        int tbonus, tscore, tyer, tyerbouns, newtscore = 0, newTyer = 0;
-        int totaltyerscore = 0;
+        int targetTime, tscore, tyer, tyerbouns, newtscore = 0, newTyer = 0;
+        int totalTyres = 0;
 
         // Each level's target time, score, tyres and bonus tyres are read as text and parsed, so a
         // missing or non-numeric entry throws here.
-        tbonus = int.Parse(CommonFunctions.getGameDictionaryData("level" + mainmenu.selectedLevel + "time"));
+        targetTime = int.Parse(CommonFunctions.getGameDictionaryData("level" + mainmenu.selectedLevel + "time"));
         tscore = int.Parse(CommonFunctions.getGameDictionaryData("level" + mainmenu.selectedLevel + "score"));
         tyer = int.Parse(CommonFunctions.getGameDictionaryData("level" + mainmenu.selectedLevel + "tyres"));
         tyerbouns = int.Parse(CommonFunctions.getGameDictionaryData("level" + mainmenu.selectedLevel + "bounstyer"));
 
-        // Faster finishes score more. With tbonus 100, a time of 100 s or less gives the full
+        // Faster finishes score more. With targetTime 100, a time of 100 s or less gives the full
         // score and tyres. Up to 105 s gives 85%, up to 110 s gives 75%, and up to 115 s gives 65%
         // with no tyres. Anything slower gives 25%.
-        if ((int)objControls.tsTotalTime.TotalSeconds <= tbonus)
+        if ((int)objControls.tsTotalTime.TotalSeconds <= targetTime)
         {
             newtscore = tscore;
             newTyer = tyer;
         }
-        else if ((int)objControls.tsTotalTime.TotalSeconds <= tbonus + (int)(tbonus * 0.05f))
+        else if ((int)objControls.tsTotalTime.TotalSeconds <= targetTime + (int)(targetTime * 0.05f))
         {
             newtscore = (int)(tscore * 0.85f);
             newTyer = (int)(tyer * 0.85f);
         }
-        else if ((int)objControls.tsTotalTime.TotalSeconds <= tbonus + (int)(tbonus * 0.1f))
+        else if ((int)objControls.tsTotalTime.TotalSeconds <= targetTime + (int)(targetTime * 0.1f))
         {
             newtscore = (int)(tscore * 0.75f);
             newTyer = (int)(tyer * 0.75f);
         }
-        else if ((int)objControls.tsTotalTime.TotalSeconds <= tbonus + (int)(tbonus * 0.15f))
+        else if ((int)objControls.tsTotalTime.TotalSeconds <= targetTime + (int)(targetTime * 0.15f))
         {
             newtscore = (int)(tscore * 0.65f);
             newTyer = 0;
@@ -265,9 +261,9 @@ public class gameplay : MonoBehaviour
             }
             
         }
-        totaltyerscore=objControls.cntTyre+tyerbouns;
+        totalTyres=objControls.cntTyre+tyerbouns;
         GameObject.Find("popupLevelCleared/data_CollectedTyer/lblTyers").GetComponent<TextMesh>().text = string.Empty+objControls.dispScore.text;
-        GameObject.Find("popupLevelCleared/data_TotalTyer/lblTotalTyers").GetComponent<TextMesh>().text = string.Empty + totaltyerscore.ToString();
+        GameObject.Find("popupLevelCleared/data_TotalTyer/lblTotalTyers").GetComponent<TextMesh>().text = string.Empty + totalTyres.ToString();
         GameObject.Find("popupLevelCleared/data_Score/lblScore").GetComponent<TextMesh>().text = string.Empty + newtscore.ToString();
         GameObject.Find("popupLevelCleared/data_TotalScore/lblTotalScore").GetComponent<TextMesh>().text = string.Empty + PlayerPrefs.GetInt("totalscore").ToString();
         GameObject.Find("popupLevelCleared/data_BounsTyer/lblBounsTyer").GetComponent<TextMesh>().text = string.Empty + int.Parse(CommonFunctions.getGameDictionaryData("level" + mainmenu.selectedLevel + "bounstyer"));
