@@ -216,8 +216,6 @@ public class mainmenu : MonoBehaviour {
 		 
 		 public void menuButtonsDown(ObserverTouch source) {
 			
-			string strBtnName = source.TouchCollider.name;			
-				
 		} // end of menuButtonsDown
 		 
 		 // process button up event
@@ -277,8 +275,6 @@ public class mainmenu : MonoBehaviour {
 		 
 		 public void processButtonsDown(ObserverTouch source) {
 			
-			string strBtnName = source.TouchCollider.name;			
-				
 		} // end of processButtonsDown
 		 
 		 // process button up event
@@ -386,8 +382,6 @@ public class mainmenu : MonoBehaviour {
 		
 		 public void levelButtonsDown(ObserverTouch source) {
 			
-			string strBtnName = source.TouchCollider.name;			
-				
 		} // end of levelButtonsDown
 		 
 		 // process button up event
